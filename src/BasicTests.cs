@@ -85,5 +85,22 @@ namespace JukeboxTest
             playlist = JukeboxInstance.Instance.GetPlaylist();
             Assert.IsNull(playlist.XPathSelectElement("./song"));
         }
+
+        [TestMethod]
+        public void CommercialAfterPlayingSong()
+        {
+            JukeboxInstance.Instance.AddSong(new SongData() { Title = "Playing", Duration = new TimeSpan(0, 0, 2) });
+
+            // After one second the song is playing, and a commercial never goes before the playing item.
+            Thread.Sleep(1000);
+            JukeboxInstance.Instance.AddCommercial(new CommercialData() { Title = "Commercial", Duration = new TimeSpan(0, 0, 1) });
+            XElement playlist = JukeboxInstance.Instance.GetPlaylist();
+            Assert.AreEqual("Playing", playlist.XPathSelectElement("./*[1]/title").Value);
+            Assert.AreEqual("Commercial", playlist.XPathSelectElement("./*[2]").Value);
+
+            // The song ends near 2 seconds and the commercial near 3, so the playlist is empty by 4.
+            Thread.Sleep(3000);
+            Assert.IsFalse(JukeboxInstance.Instance.GetPlaylist().HasElements);
+        }
     }
 }
